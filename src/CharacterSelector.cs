@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Builds the character select screen for the chosen set and resets the state shared by the run.
+/// </summary>
+public class CharacterSelector : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject characterButton;
+    [SerializeField]
+    private GameObject canvas;
+    [SerializeField]
+    private GameObject pauseScreen;
+    [SerializeField]
+    private GameObject timerDisplay;
+
+    /// <summary>
+    /// Ten slots, more than any set holds, all 0 for not selected. CharacterButton indexes it by
+    /// character.
+    /// </summary>
+    public static List<int> characterOrder = new List<int>(new int[10]);
+
+    [SerializeField]
+    private List<GameObject> level1chars = new List<GameObject>(3);
+    [SerializeField]
+    private List<GameObject> level2chars = new List<GameObject>(3);
+    [SerializeField]
+    private List<GameObject> level3chars = new List<GameObject>(3);
+    [SerializeField]
+    private List<GameObject> level4chars = new List<GameObject>(3);
+    
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Reset on every visit so choices from an earlier level do not remain.
+        characterOrder = new List<int>(new int[10]);
+        List<List<GameObject>> levelChars = new List<List<GameObject>> { level1chars, level2chars, level3chars, level4chars };
+        // Throws if currentCharacterSet is outside 0 to 3.
+        List<GameObject> currentChars = levelChars[Globals.currentCharacterSet];
+        Globals.pauseScreen = pauseScreen;
+        Globals.timerDisplay = timerDisplay;
+        Globals.characters = currentChars;
+        Globals.nextChar = 0;
+        // Course scene names follow "Course" + level + "-1" for the first course.
+        Globals.firstCourse = "Course" + Globals.currentLevel + "-1";
+
+        // Integer division happens before the multiply, so the row is only centred for odd counts.
+        // With 3 characters it starts at -250 and gives -250, 0 and 250, but with 2 it starts at
+        // 0.
+        float charStart = -250 * ((currentChars.Count - 1) / 2);
+
+        int charIndex = 0;
+        foreach (GameObject character in currentChars) 
+        {
+            // Positions are in canvas units, because worldPositionStays is false when the object
+            // is parented.
+            GameObject character1 = Instantiate(characterButton, new Vector3(charStart, 0f, 0f), Quaternion.identity);
+            character1.GetComponent<CharacterButton>().characterName.text = character.GetComponent<Player>().characterName;
+            character1.GetComponent<CharacterButton>().characterTitle.text = character.GetComponent<Player>().characterTitle;
+            character1.GetComponent<CharacterButton>().characterAbility.text = character.GetComponent<Player>().characterAbility;
+            character1.GetComponent<CharacterButton>().characterSketch = character.GetComponent<Player>().characterSketch;
+            character1.GetComponent<CharacterButton>().characterOrder.text = "Not Selected";
+            character1.GetComponent<CharacterButton>().characterIndex = charIndex;
+            // Sketch and index are set before the button's own Start, which reads them.
+            character1.transform.SetParent(canvas.transform, false);
+            charStart += 250f;
+            charIndex++;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
