@@ -45,10 +45,9 @@ public class CharacterSelector : MonoBehaviour
         // Course scene names follow "Course" + level + "-1" for the first course.
         Globals.firstCourse = "Course" + Globals.currentLevel + "-1";
 
-        // Integer division happens before the multiply, so the row is only centred for odd counts.
-        // With 3 characters it starts at -250 and gives -250, 0 and 250, but with 2 it starts at
-        // 0.
-        float charStart = -250 * ((currentChars.Count - 1) / 2);
+        // The row is centred on 0: with 3 characters it gives -250, 0 and 250, with 2 it gives
+        // -125 and 125.
+        float charStart = -250 * ((currentChars.Count - 1) / 2f);
 
         int charIndex = 0;
         foreach (GameObject character in currentChars) 

@@ -160,6 +160,8 @@ public class Player : MonoBehaviour
                     {
                         if (gameObject.name != "Mysterious Music Gap") { Destroy(gameObject.gameObject); }
                     }
+                    // Unfreezes the game, so that the rebuilt course runs.
+                    Time.timeScale = 1;
                     // A normal run restarts from the first course. Practice mode restarts only the
                     // current course.
                     if (!Globals.practiceMode)
