@@ -52,15 +52,12 @@ public static class Program
         Say($"Up past the top edge: stopped at {Where(player)}");
         Hold(81, KeyCode.DownArrow);
         Say($"Down: at {Where(player)}, animator {Sprite(player).GetComponent<Animator>().state}, hitbox alpha {Hitbox(player).GetComponent<SpriteRenderer>().color.a}");
-        Engine.Press("escape");
-        Frames(1);
+        Press("escape");
         float timer = Globals.timer;
         Frames(30);
         Say($"Escape: paused {Globals.paused}, timeScale {Time.timeScale}, pause menu alpha {GameObject.Find("PauseMenu").GetComponent<CanvasGroup>().alpha}, timer {timer} after 30 frames {Globals.timer}");
-        Engine.Press("escape");
-        Frames(1);
-        Engine.Press("escape");
-        Frames(1);
+        Press("escape");
+        Press("escape");
         Click("Return To Game");
         Say($"Escape, Escape, return to game: paused {Globals.paused}, timeScale {Time.timeScale}, timer {Globals.timer}, course timer {Globals.courseTimer}");
         Hold(30, KeyCode.LeftArrow);
@@ -74,14 +71,13 @@ public static class Program
         }
         Say($"Sprite hidden {hidden} of the 30 invulnerable frames");
         frames = Until(() => Time.timeScale == 0);
-        Say($"Final death after {frames} frames: music playing {player.GetComponent<AudioSource>().isPlaying}, timeScale {Time.timeScale}, dimmed backgrounds {GameObject.FindGameObjectsWithTag("Background").Count(b => b.GetComponent<SpriteRenderer>().sortingOrder == 50)}, hitbox order {Hitbox(player).GetComponent<SpriteRenderer>().sortingOrder}, killer order {Hitbox(player).killer.GetComponent<SpriteRenderer>().sortingOrder}");
+        Say($"Final death {frames} frames after the invulnerable ones: music playing {player.GetComponent<AudioSource>().isPlaying}, timeScale {Time.timeScale}, dimmed backgrounds {GameObject.FindGameObjectsWithTag("Background").Count(b => b.GetComponent<SpriteRenderer>().sortingOrder == 50)}, hitbox order {Hitbox(player).GetComponent<SpriteRenderer>().sortingOrder}, killer order {Hitbox(player).killer.GetComponent<SpriteRenderer>().sortingOrder}");
         Engine.Press("escape");
         Frames(16);
         Say($"Escape ignored: paused {Globals.paused}; 15 frames later loaded {SceneManager.loaded.Last()} again, timer {Globals.timer}, next character {Globals.nextChar}, old player gone {player == null}");
         Frames(30);
         Say($"The restarted course runs: timeScale {Time.timeScale}, timer {Globals.timer}, {Find<Player>().characterName} at {Where(Find<Player>())}, bullets {GameObject.FindGameObjectsWithTag("Bullet").Length}");
-        Engine.Press("escape");
-        Frames(1);
+        Press("escape");
         Click("Return To Character Select");
         Pick("Reisen", "Kaguya", "Tewi");
         Hold(2, KeyCode.Z);
@@ -91,8 +87,7 @@ public static class Program
         Say($"{Find<Player>().characterName} pressed X: harmless at half opacity {bullets.Count(b => !b.GetComponent<Bullet>().killsYou && b.GetComponent<SpriteRenderer>().color.a == 0.5f)} of {bullets.Length} bullets");
         Frames(59);
         Say($"60 frames later: of those still there, {bullets.Count(b => b != null && b.GetComponent<Bullet>().killsYou && b.GetComponent<SpriteRenderer>().color.a == 1f)} of {bullets.Count(b => b != null)} kill again at full opacity");
-        Engine.Press("escape");
-        Frames(1);
+        Press("escape");
         Click("Return To Character Select");
         Pick("Tewi", "Kaguya", "Reisen");
         Hold(2, KeyCode.Z);
@@ -100,8 +95,7 @@ public static class Program
         Hold(30, KeyCode.RightArrow);
         Frames(170);
         Say($"Bullets: {GameObject.FindGameObjectsWithTag("Bullet").Length} on screen, lowest at y {GameObject.FindGameObjectsWithTag("Bullet").Min(b => b.transform.position.y)}, none past the wall at y {GameObject.Find("Wall").transform.position.y} under x {GameObject.Find("Wall").transform.position.x}: {!GameObject.FindGameObjectsWithTag("Bullet").Any(b => b.transform.position.x < -3f && b.transform.position.y < -1.5f)}");
-        Engine.Press("escape");
-        Frames(1);
+        Press("escape");
         Click("Return To Level Select");
         Say($"Return to level select: loaded {SceneManager.loaded.Last()}, paused {Globals.paused}, menu music playing {Find<MenuMusic>().GetComponent<AudioSource>().isPlaying}");
         Click("Quit");
@@ -114,6 +108,15 @@ public static class Program
         {
             Engine.Frame();
         }
+    }
+
+    /// <summary>
+    /// Presses a key, by the name Input.GetKeyDown takes, for one frame.
+    /// </summary>
+    public static void Press(string key)
+    {
+        Engine.Press(key);
+        Engine.Frame();
     }
 
     /// <summary>
@@ -160,7 +163,10 @@ public static class Program
         return GameObject.FindObjectsOfType<GameObject>().Select(o => o.GetComponent<T>()).First(c => c != null);
     }
 
-    private static int Until(Func<bool> done)
+    /// <summary>
+    /// Runs frames until done, 1000 at most, and counts them.
+    /// </summary>
+    public static int Until(Func<bool> done)
     {
         int frames = 0;
         while (!done() && frames < 1000)
@@ -176,12 +182,12 @@ public static class Program
         return GameObject.Find(button).GetComponent<Button>().interactable;
     }
 
-    private static Hitbox Hitbox(Player player)
+    public static Hitbox Hitbox(Player player)
     {
         return ((GameObject)player.Get("hitbox")).GetComponent<Hitbox>();
     }
 
-    private static SpriteRenderer Sprite(Player player)
+    public static SpriteRenderer Sprite(Player player)
     {
         return ((GameObject)player.Get("mainSprite")).GetComponent<SpriteRenderer>();
     }

@@ -143,19 +143,19 @@ public class JobTests
     public void PlayerMovesFlipsAndFocuses()
     {
         Player reimu = Course(Scenes.reimu);
-        GameObject sprite = (GameObject)reimu.Get("mainSprite");
-        GameObject hitbox = (GameObject)reimu.Get("hitbox");
+        SpriteRenderer sprite = Program.Sprite(reimu);
+        SpriteRenderer hitbox = Program.Hitbox(reimu).GetComponent<SpriteRenderer>();
         Program.Frames(5);
         Program.Hold(30, KeyCode.RightArrow);
-        Assert.True(sprite.GetComponent<SpriteRenderer>().flipX);
+        Assert.True(sprite.flipX);
         Assert.Equal("Moving", sprite.GetComponent<Animator>().state);
         Assert.Equal(-0.1f, sprite.transform.localPosition.x);
         Program.Frames(1);
         Assert.Equal(3f, reimu.transform.position.x, 3);
         Assert.Equal("Idle", sprite.GetComponent<Animator>().state);
-        Assert.Equal(0f, hitbox.GetComponent<SpriteRenderer>().color.a);
+        Assert.Equal(0f, hitbox.color.a);
         Program.Hold(30, KeyCode.LeftArrow, KeyCode.LeftShift);
-        Assert.Equal(1f, hitbox.GetComponent<SpriteRenderer>().color.a);
+        Assert.Equal(1f, hitbox.color.a);
         Assert.Equal(0.1f, sprite.transform.localPosition.x);
         Program.Frames(1);
         Assert.Equal(2f, reimu.transform.position.x, 3);
@@ -166,14 +166,11 @@ public class JobTests
     {
         Course(Scenes.reimu);
         CanvasGroup pauseMenu = GameObject.Find("PauseMenu").GetComponent<CanvasGroup>();
-        Engine.Press("escape");
-        Program.Frames(1);
+        Program.Press("escape");
         Assert.Equal((0f, 1f, true, true), (Time.timeScale, pauseMenu.alpha, pauseMenu.interactable, Globals.paused));
-        Engine.Press("escape");
-        Program.Frames(1);
+        Program.Press("escape");
         Assert.Equal((1f, 0f, false, false), (Time.timeScale, pauseMenu.alpha, pauseMenu.interactable, Globals.paused));
-        Engine.Press("escape");
-        Program.Frames(1);
+        Program.Press("escape");
         Program.Click("Return To Game");
         Assert.Equal((1f, 0f, false, false), (Time.timeScale, pauseMenu.alpha, pauseMenu.interactable, Globals.paused));
     }
@@ -212,11 +209,8 @@ public class JobTests
         Scenes.Open("Course1-1");
         Player reimu = Program.Find<Player>();
         GameObject musicGap = new GameObject("Mysterious Music Gap");
-        Hitbox hitbox = ((GameObject)reimu.Get("hitbox")).GetComponent<Hitbox>();
-        for (int i = 0; i < 200 && Time.timeScale > 0; i++)
-        {
-            Engine.Frame();
-        }
+        Hitbox hitbox = Program.Hitbox(reimu);
+        Program.Until(() => Time.timeScale == 0);
         Assert.True(hitbox.dead);
         Assert.Equal(0f, Time.timeScale);
         Assert.False(reimu.GetComponent<AudioSource>().isPlaying);
@@ -280,8 +274,7 @@ public class JobTests
         Engine.Press("escape");
         Program.Frames(20);
         Assert.Equal(heights, Bullets().Where(b => b.transform.position.x == 0f).Select(b => b.transform.position.y));
-        Engine.Press("escape");
-        Program.Frames(1);
+        Program.Press("escape");
         GameObject low = Object.Instantiate(Scenes.bullet, new Vector3(5f, -5.95f, 0f), Quaternion.identity);
         Program.Frames(60);
         Assert.True(low == null);
@@ -308,13 +301,11 @@ public class JobTests
         Assert.Equal("Scenes/Detailedrecords", SceneManager.loaded.Last());
         Course(Scenes.reimu);
         MenuMusic.playMenuAudio = false;
-        Engine.Press("escape");
-        Program.Frames(1);
+        Program.Press("escape");
         Program.Click("Return To Character Select");
         Assert.Equal(("Scenes/Characterselect", 1f, false, true), (SceneManager.loaded.Last(), Time.timeScale, Globals.paused, MenuMusic.playMenuAudio));
         Course(Scenes.reimu);
-        Engine.Press("escape");
-        Program.Frames(1);
+        Program.Press("escape");
         Program.Click("Return To Level Select");
         Assert.Equal(("Scenes/Easylevelselect", 1f, false), (SceneManager.loaded.Last(), Time.timeScale, Globals.paused));
     }

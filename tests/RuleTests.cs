@@ -62,12 +62,9 @@ public class RuleTests
     public void KaguyasSpareLifeGives30FramesOfBlinkingInvulnerability()
     {
         Player kaguya = JobTests.Course(Scenes.kaguya);
-        for (int i = 0; i < 200 && (int)kaguya.Get("lives") > 0; i++)
-        {
-            Engine.Frame();
-        }
+        Program.Until(() => (int)kaguya.Get("lives") == 0);
         Assert.Equal(0, kaguya.Get("lives"));
-        SpriteRenderer sprite = ((GameObject)kaguya.Get("mainSprite")).GetComponent<SpriteRenderer>();
+        SpriteRenderer sprite = Program.Sprite(kaguya);
         int hidden = 0;
         for (int i = 0; i < 29; i++)
         {
@@ -75,10 +72,7 @@ public class RuleTests
             hidden += sprite.enabled ? 0 : 1;
         }
         Assert.Equal((1f, 12), (Time.timeScale, hidden));
-        for (int i = 0; i < 50 && Time.timeScale > 0; i++)
-        {
-            Engine.Frame();
-        }
+        Program.Until(() => Time.timeScale == 0);
         Assert.Equal(0f, Time.timeScale);
     }
 
@@ -89,10 +83,7 @@ public class RuleTests
         Globals.practiceMode = true;
         Globals.currentCourse = "Course1-2";
         Globals.timer = 5f;
-        for (int i = 0; i < 200 && Time.timeScale > 0; i++)
-        {
-            Engine.Frame();
-        }
+        Program.Until(() => Time.timeScale == 0);
         Program.Frames(16);
         Assert.Equal(("Course1-2", 1f), (UnityEngine.SceneManagement.SceneManager.loaded.Last(), Time.timeScale));
         Assert.True(Globals.timer > 5f);
@@ -103,7 +94,7 @@ public class RuleTests
     public void ABulletHitsOnlyAfterItsHitboxDelay()
     {
         Player reimu = JobTests.Course(Scenes.reimu);
-        Hitbox hitbox = ((GameObject)reimu.Get("hitbox")).GetComponent<Hitbox>();
+        Hitbox hitbox = Program.Hitbox(reimu);
         Object.Instantiate(Scenes.bullet, hitbox.transform.position, Quaternion.identity).GetComponent<Bullet>().yspeed = 0f;
         Program.Frames(11);
         Assert.False(hitbox.dead);
