@@ -29,7 +29,7 @@ public static class Program
         Say($"Level 3 is locked: still on {Scene()}");
         Click("Level 2");
         Say($"Level 2: loaded {Scene()}, currentLevel {Globals.currentLevel}, character set {Globals.currentCharacterSet}, first course {Globals.firstCourse}");
-        Say("Buttons: " + string.Join(", ", GameObject.FindObjectsOfType<GameObject>().Select(o => o.GetComponent<CharacterButton>()).Where(b => b != null)
+        Say("Buttons: " + string.Join(", ", All<CharacterButton>()
             .Select(b => $"{b.characterName.text} at x {b.transform.localPosition.x} ({b.characterOrder.text})")));
         ButtonFor("Kaguya").GetComponent<EventTrigger>().OnPointerEnter(new PointerEventData());
         Say($"Pointer over Kaguya: '{ButtonFor("Kaguya").characterTitle.text}' shown {ButtonFor("Kaguya").characterTitle.enabled}, sketch alpha {ButtonFor("Kaguya").GetComponent<Image>().color.a}");
@@ -91,7 +91,7 @@ public static class Program
         Click("Return To Character Select");
         Pick("Tewi", "Kaguya", "Reisen");
         Hold(2, KeyCode.Z);
-        Say($"{Find<Player>().characterName} spawned: firing gaps {string.Join(", ", GameObject.FindObjectsOfType<GameObject>().Select(o => o.GetComponent<FiringGap>()).Where(f => f != null).Select(f => f.firingFrequency))} frames");
+        Say($"{Find<Player>().characterName} spawned: firing gaps {string.Join(", ", All<FiringGap>().Select(f => f.firingFrequency))} frames");
         Hold(30, KeyCode.RightArrow);
         Frames(170);
         Say($"Bullets: {GameObject.FindGameObjectsWithTag("Bullet").Length} on screen, lowest at y {GameObject.FindGameObjectsWithTag("Bullet").Min(b => b.transform.position.y)}, none past the wall at y {GameObject.Find("Wall").transform.position.y} under x {GameObject.Find("Wall").transform.position.x}: {!GameObject.FindGameObjectsWithTag("Bullet").Any(b => b.transform.position.x < -3f && b.transform.position.y < -1.5f)}");
@@ -152,7 +152,7 @@ public static class Program
 
     public static CharacterButton ButtonFor(string characterName)
     {
-        return GameObject.FindObjectsOfType<GameObject>().Select(o => o.GetComponent<CharacterButton>()).First(b => b != null && b.characterName.text == characterName);
+        return All<CharacterButton>().First(b => b.characterName.text == characterName);
     }
 
     /// <summary>
@@ -160,7 +160,15 @@ public static class Program
     /// </summary>
     public static T Find<T>() where T : Component
     {
-        return GameObject.FindObjectsOfType<GameObject>().Select(o => o.GetComponent<T>()).First(c => c != null);
+        return All<T>()[0];
+    }
+
+    /// <summary>
+    /// The components of that type in the scene, one an object at most.
+    /// </summary>
+    public static T[] All<T>() where T : Component
+    {
+        return GameObject.FindObjectsOfType<GameObject>().Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ public class JobTests
         Globals.currentCharacterSet = characterSet;
         Globals.currentLevel = "1";
         Scenes.Open("Characterselect");
-        return GameObject.FindObjectsOfType<GameObject>().Select(o => o.GetComponent<CharacterButton>()).Where(b => b != null).ToArray();
+        return Program.All<CharacterButton>();
     }
 
     public static GameObject[] Bullets()
