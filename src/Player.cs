@@ -156,9 +156,9 @@ public class Player : MonoBehaviour
                     // Removes everything, this player included, except the object named Mysterious
                     // Music Gap, and then loads the course additively into the emptied scene.
                     GameObject[] objectsToDestroy = GameObject.FindObjectsOfType<GameObject>();
-                    foreach (GameObject gameObject in objectsToDestroy)
+                    foreach (GameObject sceneObject in objectsToDestroy)
                     {
-                        if (gameObject.name != "Mysterious Music Gap") { Destroy(gameObject.gameObject); }
+                        if (sceneObject.name != "Mysterious Music Gap") { Destroy(sceneObject); }
                     }
                     // Unfreezes the game, so that the rebuilt course runs.
                     Time.timeScale = 1;
