@@ -54,15 +54,15 @@ public class CharacterSelector : MonoBehaviour
         {
             // Positions are in canvas units, because worldPositionStays is false when the object
             // is parented.
-            GameObject character1 = Instantiate(characterButton, new Vector3(charStart, 0f, 0f), Quaternion.identity);
-            character1.GetComponent<CharacterButton>().characterName.text = character.GetComponent<Player>().characterName;
-            character1.GetComponent<CharacterButton>().characterTitle.text = character.GetComponent<Player>().characterTitle;
-            character1.GetComponent<CharacterButton>().characterAbility.text = character.GetComponent<Player>().characterAbility;
-            character1.GetComponent<CharacterButton>().characterSketch = character.GetComponent<Player>().characterSketch;
-            character1.GetComponent<CharacterButton>().characterOrder.text = "Not Selected";
-            character1.GetComponent<CharacterButton>().characterIndex = charIndex;
+            GameObject newButton = Instantiate(characterButton, new Vector3(charStart, 0f, 0f), Quaternion.identity);
+            newButton.GetComponent<CharacterButton>().characterName.text = character.GetComponent<Player>().characterName;
+            newButton.GetComponent<CharacterButton>().characterTitle.text = character.GetComponent<Player>().characterTitle;
+            newButton.GetComponent<CharacterButton>().characterAbility.text = character.GetComponent<Player>().characterAbility;
+            newButton.GetComponent<CharacterButton>().characterSketch = character.GetComponent<Player>().characterSketch;
+            newButton.GetComponent<CharacterButton>().characterOrder.text = "Not Selected";
+            newButton.GetComponent<CharacterButton>().characterIndex = charIndex;
             // Sketch and index are set before the button's own Start, which reads them.
-            character1.transform.SetParent(canvas.transform, false);
+            newButton.transform.SetParent(canvas.transform, false);
             charStart += 250f;
             charIndex++;
         }
