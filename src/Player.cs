@@ -129,9 +129,9 @@ public class Player : MonoBehaviour
                         GameObject bg = GameObject.FindGameObjectWithTag("Background");
                         // A copy of the background dims the scene, with the hitbox and the bullet
                         // that killed the player drawn above it by sorting order.
-                        GameObject bgPrefab = Instantiate(bg, new Vector3(0f, 0f, 0f), Quaternion.identity);
-                        bgPrefab.GetComponent<SpriteRenderer>().sortingOrder = 50;
-                        bgPrefab.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.8f);
+                        GameObject backgroundCopy = Instantiate(bg, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                        backgroundCopy.GetComponent<SpriteRenderer>().sortingOrder = 50;
+                        backgroundCopy.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.8f);
                         hitbox.GetComponent<SpriteRenderer>().sortingOrder = 51;
                         hitbox.GetComponent<SpriteRenderer>().enabled = true;
                         if (hitbox.GetComponent<Hitbox>().killer != null) 
