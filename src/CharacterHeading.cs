@@ -18,8 +18,7 @@ public class CharacterHeading : MonoBehaviour
             // transparent instead of being removed.
             if (characterNumber <= Globals.characters.Count)
             {
-                string characterName = Globals.characters[characterNumber - 1].GetComponent<Player>().characterName;
-                heading.text = characterName;
+                heading.text = Globals.characters[characterNumber - 1].GetComponent<Player>().characterName;
             }
             else
             {
